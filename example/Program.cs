@@ -150,7 +150,7 @@ public static class Host
             Debug.Log("nothing to hit");
             return;
         }
-        bool trigger = a.GetComponent<Collider2D>().isTrigger || b.GetComponent<Collider2D>().isTrigger;
+        bool trigger = a.GetComponent<Collider2D>()?.isTrigger == true || b.GetComponent<Collider2D>()?.isTrigger == true;
         a.SendMessage(trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", trigger ? b.GetComponent<Collider2D>() : new Collision2D { gameObject = b });
         b.SendMessage(trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", trigger ? a.GetComponent<Collider2D>() : new Collision2D { gameObject = a });
         Engine.Run(Engine.Frame);

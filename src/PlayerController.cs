@@ -5,7 +5,7 @@ public class PlayerController : MonoBehaviour
     public int Healths;
     public int Kunais;
     public GameObject kunai;
-    public float jumpVelocity = 6f;
+    private float jumpVelocity = 6f;
 
     private GameController game;
     private Rigidbody2D rb2d;
