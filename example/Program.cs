@@ -151,8 +151,9 @@ public static class Host
             return;
         }
         bool trigger = a.GetComponent<Collider2D>()?.isTrigger == true || b.GetComponent<Collider2D>()?.isTrigger == true;
-        a.SendMessage(trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", trigger ? b.GetComponent<Collider2D>() : new Collision2D { gameObject = b });
-        b.SendMessage(trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", trigger ? a.GetComponent<Collider2D>() : new Collision2D { gameObject = a });
+        foreach (var (self, other) in new[] { (a, b), (b, a) })
+            self.SendMessage(trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D",
+                trigger ? other.GetComponent<Collider2D>() : new Collision2D { gameObject = other });
         Engine.Run(Engine.Frame);
     }
 

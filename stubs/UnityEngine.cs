@@ -77,8 +77,10 @@ namespace UnityEngine
         internal static void Call(object target, string method, object arg = null)
         {
             var m = target.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-            var ps = m?.GetParameters();
-            m?.Invoke(target, ps.Length == 0 ? null : new[] { arg ?? ps[0].DefaultValue });
+            if (m == null)
+                return;
+            var ps = m.GetParameters();
+            m.Invoke(target, ps.Length == 0 ? null : new[] { arg ?? ps[0].DefaultValue });
         }
     }
 
