@@ -99,7 +99,7 @@ public class GameController : MonoBehaviour
     void Start()
     {
         int actual = int.Parse(DateTime.Now.ToString("dd"));
-        bool newDay = actual > Util.GetInfo("Day");
+        bool newDay = actual != Util.GetInfo("Day");
 
         if (newDay)
             Util.SaveInfo(actual, "Day");
@@ -128,6 +128,7 @@ public class GameController : MonoBehaviour
                 PlayerName();
                 gameObject.GetComponent<LanguageController>().SendMessage("SignInLogOut", true);
                 SetColors(Color.black);
+                SetLocalsScore();
             }
         }
         );
@@ -379,7 +380,7 @@ public class GameController : MonoBehaviour
             audiosource[0].Pause();
             timeScaledBeforePause = Time.timeScale;
         }
-        else
+        else if (Util.CheckPar(counter))
         {
             audiosource[0].Play();
         }

@@ -227,6 +227,8 @@ public class JobTests
         Assert.True(Shown("panelMenu"));
         Assert.Contains("play musicGame", Do("Pause"));
         Assert.Equal(1.05f, Time.timeScale, 3);
+        Do("ChangeSound", "Pause");
+        Assert.DoesNotContain("play musicGame", Do("Pause"));
     }
 
     [Fact]
