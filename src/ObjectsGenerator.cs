@@ -42,7 +42,7 @@ public class ObjectsGenerator : MonoBehaviour
 
     void CreateObject()
     {
-        int randomIndex = (int)Random.Range(0, objectsPrefab.Length);
+        int randomIndex = Random.Range(0, objectsPrefab.Length);
         GameObject tempObject = getObject(randomIndex);
         Vector3 position = getRandomPosition(transformParent.position.y, transformParent.position.z);
 
@@ -62,7 +62,7 @@ public class ObjectsGenerator : MonoBehaviour
             }
         }
 
-        GameObject instanceObject = (GameObject)Instantiate(
+        Instantiate(
             tempObject,
             position,
             Quaternion.identity
