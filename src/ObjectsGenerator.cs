@@ -24,16 +24,16 @@ public class ObjectsGenerator : MonoBehaviour
     GameObject getObject(int index = 0)
     {
 
-        GameObject objectInstance = objectsPrefab[index];
+        GameObject prefab = objectsPrefab[index];
 
         // This writes to the prefab asset, not a copy, so every later instance of that prefab
         // carries the flag.
-        objectInstance.GetComponent<ObjectsController>().spriteChange = spriteChange;
+        prefab.GetComponent<ObjectsController>().spriteChange = spriteChange;
 
-        return objectInstance;
+        return prefab;
 
     }
-    Vector3 getRandomPosition(float y, float z)
+    Vector3 getSpawnPosition(float y, float z)
     {
         return new Vector3(10, y, z);
 
@@ -44,7 +44,7 @@ public class ObjectsGenerator : MonoBehaviour
     {
         int randomIndex = Random.Range(0, objectsPrefab.Length);
         GameObject tempObject = getObject(randomIndex);
-        Vector3 position = getRandomPosition(transformParent.position.y, transformParent.position.z);
+        Vector3 position = getSpawnPosition(transformParent.position.y, transformParent.position.z);
 
         // On Easy the last prefab is never spawned; a roll for it becomes prefab 0 instead.
         if(randomIndex == (objectsPrefab.Length -1) && GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>().gameDifficulty == GameDifficulty.Easy)
