@@ -165,9 +165,9 @@ public class GameController : MonoBehaviour
 
     private void SetLocalsScore()
     {
-        recordHard.text = "" + Util.GetInfo("Hard Points").ToString();
-        recordMedium.text = "" + Util.GetInfo("Medium Points").ToString();
-        recordEasy.text = "" + Util.GetInfo("Easy Points").ToString();
+        recordHard.text = Util.GetInfo("Hard Points").ToString();
+        recordMedium.text = Util.GetInfo("Medium Points").ToString();
+        recordEasy.text = Util.GetInfo("Easy Points").ToString();
     }
 
     // Update is called once per frame
@@ -268,13 +268,13 @@ public class GameController : MonoBehaviour
             Time.timeScale -= scaleIncr;
             scaleLimit = true;
         }
-        else if ((scaleLimit && Time.timeScale < scaleLimitF))
+        else if (scaleLimit && Time.timeScale < scaleLimitF)
         {
             Time.timeScale -= scaleIncr;
             if (Time.timeScale <= 1f)
             {
                 scaleLimit = !scaleLimit;
-                Time.timeScale += (scaleIncr);
+                Time.timeScale += scaleIncr;
             }
         }
         else Time.timeScale += scaleIncr;
@@ -362,7 +362,7 @@ public class GameController : MonoBehaviour
 
     public void Dead()
     {
-        finalScore.text = score.text.ToString();
+        finalScore.text = score.text;
         GetComponent<LanguageController>().ChangeShareMessage(finalScore.text);
         ManagePoints();
         uiGame.SetActive(false);
@@ -507,7 +507,7 @@ public class GameController : MonoBehaviour
             {
                 t.text = "" + data.PlayerScore.formattedValue;
                 Util.SaveInfo(Util.StringToInt(t.text), mode);
-                t.text = "" + Util.GetInfo(mode).ToString();
+                t.text = Util.GetInfo(mode).ToString();
             });
     }
 
